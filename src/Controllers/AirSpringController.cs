@@ -1,9 +1,11 @@
 using AutoMapper;
 using ECommerce.Data.UnitOfWorks;
 using ECommerce.Entity.DTOs.AirSprings;
+using ECommerce.Entity.Entities;
 using ECommerce.Service.Services.Abtractions;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
+using Microsoft.EntityFrameworkCore;
 
 namespace ECommerce.Web.Controllers
 {
@@ -33,7 +35,7 @@ namespace ECommerce.Web.Controllers
         /// arrays of different lengths give varied combinations. For example, i = 16 takes
         /// oemTitles[1] "BMC" and vehicleTypes[1] "TRUCK".
         /// </summary>
-        private void DefaultDataAdd(int size)
+        private async Task DefaultDataAdd(int size)
         {
             var oemTitles = new string[] {"BERGISCHE ACHSEN", "BMC", "BPW", "BUSSING", "DAF", "EVO", "EVO (MB)", "GRANNING", "HANOMAG-HENSCHEL", "IVECO", "KASSBOHRER", "MAGIRUS-DEUTZ", "MAN", "MENARRINI", "MERCEDES-BENZ" };
 
@@ -73,15 +75,18 @@ namespace ECommerce.Web.Controllers
                     ImgUrl3 = "",
                     ImgUrl4 = ""
                 };
-                // The returned task is not awaited, so the loop does not wait for each create to
-                // complete.
-                _airSpringService.CreateAsync(airSpring);
+                await _airSpringService.CreateAsync(airSpring);
             }
         }
 
         [HttpGet]
         public async Task<IActionResult> Index(int currentPage = 1, int pageSize = 5, bool isAscending = false)
         {
+            if (await _unitOfWork.Set<AirSpring>().CountAsync() == 0)
+            {
+                await DefaultDataAdd(100);
+            }
+
             var response = await _airSpringService.GetAllByPagingAsync(currentPage, pageSize, isAscending);
 
             return View(response);
