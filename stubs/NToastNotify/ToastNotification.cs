@@ -16,20 +16,11 @@ namespace NToastNotify
         void AddSuccessToastMessage(string message, ToastrOptions toastrOptions);
     }
 
-    public class ToastNotification : IToastNotification
+    public class ToastNotification(IHttpContextAccessor httpContextAccessor, ITempDataDictionaryFactory tempDataFactory) : IToastNotification
     {
-        private readonly IHttpContextAccessor _httpContextAccessor;
-        private readonly ITempDataDictionaryFactory _tempDataFactory;
-
-        public ToastNotification(IHttpContextAccessor httpContextAccessor, ITempDataDictionaryFactory tempDataFactory)
-        {
-            _httpContextAccessor = httpContextAccessor;
-            _tempDataFactory = tempDataFactory;
-        }
-
         public void AddSuccessToastMessage(string message, ToastrOptions toastrOptions)
         {
-            _tempDataFactory.GetTempData(_httpContextAccessor.HttpContext)["Toast"] = toastrOptions.Title + " " + message;
+            tempDataFactory.GetTempData(httpContextAccessor.HttpContext)["Toast"] = toastrOptions.Title + " " + message;
         }
     }
 }

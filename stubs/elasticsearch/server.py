@@ -1,8 +1,6 @@
 #!/usr/bin/env python3
-"""Stand-in for an Elasticsearch 7.17 server, not the real one: documents are kept in memory per
-index, and only what the site sends is answered: GET / (the client's version check),
-PUT|POST /{index}/_doc/{id} and POST /{index}/_search with match_all or query_string "*word*"
-(a case-insensitive substring of any field), at most "size" hits. Usage: server.py [port]"""
+"""Stand-in for an Elasticsearch 7.17 server, not the real one: in memory, only the calls the site
+makes (see README). Usage: server.py [port]"""
 import json
 import sys
 from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
@@ -11,6 +9,8 @@ indexes = {}
 
 
 class Handler(BaseHTTPRequestHandler):
+    protocol_version = "HTTP/1.1"
+
     def answer(self, body, status=200):
         data = json.dumps(body).encode()
         self.send_response(status)

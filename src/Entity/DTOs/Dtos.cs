@@ -73,28 +73,8 @@ namespace ECommerce.Entity.DTOs.SocialSettings
 
 namespace ECommerce.Entity.DTOs.AirSprings
 {
-    public class AirSpringAddDto
+    public class AirSpringAddDto : AirSpring
     {
-        public string OrderCode { get; set; }
-        public string OrderNo { get; set; }
-        public string ReferenceNo { get; set; }
-        public string Description { get; set; }
-        public string Weight { get; set; }
-        public string InsidePallet { get; set; }
-        public string PalletSize { get; set; }
-        public string OemTitle { get; set; }
-        public string OemNo { get; set; }
-        public string ManufacturerName { get; set; }
-        public string ManufacturerNo { get; set; }
-        public string Brand { get; set; }
-        public string PModel { get; set; }
-        public string VehicleType { get; set; }
-        public string VehicleClass { get; set; }
-        public string ProductionDate { get; set; }
-        public string ImgUrl1 { get; set; }
-        public string ImgUrl2 { get; set; }
-        public string ImgUrl3 { get; set; }
-        public string ImgUrl4 { get; set; }
     }
 
     public class AirSpringListDto

@@ -11,18 +11,19 @@ namespace ECommerce.Entity.Entities
         public string Code { get; set; }
     }
 
-    public class ProductCategory : EntityBase
+    public abstract class LanguageEntityBase : EntityBase
     {
         public string Title { get; set; }
         public Guid LanguageId { get; set; }
         public Language Language { get; set; }
     }
 
-    public class Product : EntityBase
+    public class ProductCategory : LanguageEntityBase
     {
-        public string Title { get; set; }
-        public Guid LanguageId { get; set; }
-        public Language Language { get; set; }
+    }
+
+    public class Product : LanguageEntityBase
+    {
         public Guid ProductCategoryId { get; set; }
         public ProductCategory ProductCategory { get; set; }
     }
@@ -56,18 +57,12 @@ namespace ECommerce.Entity.Entities
         public Guid AboutCategoryId { get; set; }
     }
 
-    public class Document : EntityBase
+    public class Document : LanguageEntityBase
     {
-        public string Title { get; set; }
-        public Guid LanguageId { get; set; }
-        public Language Language { get; set; }
     }
 
-    public class Timeline : EntityBase
+    public class Timeline : LanguageEntityBase
     {
-        public string Title { get; set; }
-        public Guid LanguageId { get; set; }
-        public Language Language { get; set; }
     }
 
     public class AirSpring : EntityBase

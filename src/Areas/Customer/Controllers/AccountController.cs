@@ -5,9 +5,6 @@ using Microsoft.AspNetCore.Mvc;
 
 namespace ECommerce.Web.Areas.Customer.Controllers
 {
-    /// <summary>
-    /// Cookie sign-in for the users and roles listed under "Users" in the settings.
-    /// </summary>
     [Area("Customer")]
     public class AccountController : Controller
     {

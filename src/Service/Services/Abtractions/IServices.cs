@@ -14,24 +14,21 @@ namespace ECommerce.Service.Services.Abtractions
         Task<ResultDto<List<Language>>> GetAllNonDeletedAsync();
     }
 
-    public interface IProductCategoryService
+    public interface ICrudService<T, TAdd, TUpdate>
     {
-        Task<ResultDto<List<ProductCategory>>> GetAllAsync();
-        Task<ResultDto<List<ProductCategory>>> GetAllNoneAsync();
-        Task<ResultDto<ProductCategory>> GetByIdAsync(Guid id);
-        Task CreateAsync(ProductCategoryAddDto addDto);
-        Task UpdateAsync(ProductCategoryUpdateDto updateDto);
+        Task<ResultDto<List<T>>> GetAllAsync();
+        Task<ResultDto<T>> GetByIdAsync(Guid id);
+        Task CreateAsync(TAdd addDto);
+        Task UpdateAsync(TUpdate updateDto);
         Task DeleteAsync(Guid id);
     }
 
-    public interface IProductService
+    public interface IProductCategoryService : ICrudService<ProductCategory, ProductCategoryAddDto, ProductCategoryUpdateDto>
     {
-        Task<ResultDto<List<Product>>> GetAllAsync();
-        Task<ResultDto<Product>> GetByIdAsync(Guid id);
-        Task CreateAsync(ProductAddDto addDto);
-        Task UpdateAsync(ProductUpdateDto updateDto);
-        Task DeleteAsync(Guid id);
+        Task<ResultDto<List<ProductCategory>>> GetAllNoneAsync();
     }
+
+    public interface IProductService : ICrudService<Product, ProductAddDto, ProductUpdateDto>;
 
     public interface IContactService
     {
@@ -45,14 +42,7 @@ namespace ECommerce.Service.Services.Abtractions
         Task UpdateAsync(SiteSettingUpdateDto updateDto);
     }
 
-    public interface ISocialSettingService
-    {
-        Task<ResultDto<List<SocialSetting>>> GetAllAsync();
-        Task<ResultDto<SocialSetting>> GetByIdAsync(Guid id);
-        Task CreateAsync(SocialSettingAddDto addDto);
-        Task UpdateAsync(SocialSettingUpdateDto updateDto);
-        Task DeleteAsync(Guid id);
-    }
+    public interface ISocialSettingService : ICrudService<SocialSetting, SocialSettingAddDto, SocialSettingUpdateDto>;
 
     public interface IAboutService
     {

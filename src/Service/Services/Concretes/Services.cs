@@ -1,3 +1,4 @@
+using System.Linq.Expressions;
 using AutoMapper;
 using ECommerce.Data.UnitOfWorks;
 using ECommerce.Entity.DTOs;
@@ -13,15 +14,13 @@ using Microsoft.EntityFrameworkCore;
 
 namespace ECommerce.Service.Services.Concretes
 {
-    /// <summary>
-    /// What the services share: the non-deleted rows of one table, mapped creates and updates,
-    /// soft deletes.
-    /// </summary>
     public abstract class Service<T>(IUnitOfWork unitOfWork, IMapper mapper) where T : EntityBase
     {
         protected IQueryable<T> None => unitOfWork.Set<T>().Where(x => !x.IsDeleted);
 
         protected static async Task<ResultDto<TData>> ResultAsync<TData>(Task<TData> data) => new ResultDto<TData> { Data = await data };
+
+        protected Task<ResultDto<List<T>>> ListAsync(Expression<Func<T, bool>> filter) => ResultAsync(None.Where(filter).ToListAsync());
 
         public Task<ResultDto<List<T>>> GetAllNoneAsync() => ResultAsync(None.ToListAsync());
 
@@ -52,24 +51,23 @@ namespace ECommerce.Service.Services.Concretes
         }
     }
 
-    public class LanguageService(IUnitOfWork unitOfWork, IMapper mapper) : Service<Language>(unitOfWork, mapper), ILanguageService;
-
-    public class ProductCategoryService(IUnitOfWork unitOfWork, IMapper mapper) : Service<ProductCategory>(unitOfWork, mapper), IProductCategoryService
+    public abstract class CrudService<T, TAdd, TUpdate>(IUnitOfWork unitOfWork, IMapper mapper) : Service<T>(unitOfWork, mapper) where T : EntityBase
     {
-        public override Task<ResultDto<List<ProductCategory>>> GetAllAsync() => ResultAsync(None.Include(x => x.Language).ToListAsync());
+        public Task CreateAsync(TAdd addDto) => AddAsync(addDto);
 
-        public Task CreateAsync(ProductCategoryAddDto addDto) => AddAsync(addDto);
-
-        public Task UpdateAsync(ProductCategoryUpdateDto updateDto) => EditAsync(updateDto);
+        public Task UpdateAsync(TUpdate updateDto) => EditAsync(updateDto);
     }
 
-    public class ProductService(IUnitOfWork unitOfWork, IMapper mapper) : Service<Product>(unitOfWork, mapper), IProductService
+    public class LanguageService(IUnitOfWork unitOfWork, IMapper mapper) : Service<Language>(unitOfWork, mapper), ILanguageService;
+
+    public class ProductCategoryService(IUnitOfWork unitOfWork, IMapper mapper) : CrudService<ProductCategory, ProductCategoryAddDto, ProductCategoryUpdateDto>(unitOfWork, mapper), IProductCategoryService
+    {
+        public override Task<ResultDto<List<ProductCategory>>> GetAllAsync() => ResultAsync(None.Include(x => x.Language).ToListAsync());
+    }
+
+    public class ProductService(IUnitOfWork unitOfWork, IMapper mapper) : CrudService<Product, ProductAddDto, ProductUpdateDto>(unitOfWork, mapper), IProductService
     {
         public override Task<ResultDto<List<Product>>> GetAllAsync() => ResultAsync(None.Include(x => x.Language).Include(x => x.ProductCategory).ToListAsync());
-
-        public Task CreateAsync(ProductAddDto addDto) => AddAsync(addDto);
-
-        public Task UpdateAsync(ProductUpdateDto updateDto) => EditAsync(updateDto);
     }
 
     public class ContactService(IUnitOfWork unitOfWork, IMapper mapper) : Service<Contact>(unitOfWork, mapper), IContactService
@@ -82,18 +80,13 @@ namespace ECommerce.Service.Services.Concretes
         public Task UpdateAsync(SiteSettingUpdateDto updateDto) => EditAsync(updateDto);
     }
 
-    public class SocialSettingService(IUnitOfWork unitOfWork, IMapper mapper) : Service<SocialSetting>(unitOfWork, mapper), ISocialSettingService
-    {
-        public Task CreateAsync(SocialSettingAddDto addDto) => AddAsync(addDto);
-
-        public Task UpdateAsync(SocialSettingUpdateDto updateDto) => EditAsync(updateDto);
-    }
+    public class SocialSettingService(IUnitOfWork unitOfWork, IMapper mapper) : CrudService<SocialSetting, SocialSettingAddDto, SocialSettingUpdateDto>(unitOfWork, mapper), ISocialSettingService;
 
     public class AboutService(IUnitOfWork unitOfWork, IMapper mapper) : Service<About>(unitOfWork, mapper), IAboutService
     {
         public Task<ResultDto<About>> GetBySeoAsync(string seo) => ResultAsync(None.FirstOrDefaultAsync(x => x.Seo == seo));
 
-        public Task<ResultDto<List<About>>> GetAllByCategoryIdAsync(Guid categoryId) => ResultAsync(None.Where(x => x.AboutCategoryId == categoryId).ToListAsync());
+        public Task<ResultDto<List<About>>> GetAllByCategoryIdAsync(Guid categoryId) => ListAsync(x => x.AboutCategoryId == categoryId);
     }
 
     public class AboutCategoryService(IUnitOfWork unitOfWork, IMapper mapper) : Service<AboutCategory>(unitOfWork, mapper), IAboutCategoryService
@@ -103,12 +96,12 @@ namespace ECommerce.Service.Services.Concretes
 
     public class DocumentService(IUnitOfWork unitOfWork, IMapper mapper) : Service<Document>(unitOfWork, mapper), IDocumentService
     {
-        public Task<ResultDto<List<Document>>> GetAllNoneAsync(string languageCode) => ResultAsync(None.Where(x => x.Language.Code == languageCode).ToListAsync());
+        public Task<ResultDto<List<Document>>> GetAllNoneAsync(string languageCode) => ListAsync(x => x.Language.Code == languageCode);
     }
 
     public class TimelineService(IUnitOfWork unitOfWork, IMapper mapper) : Service<Timeline>(unitOfWork, mapper), ITimelineService
     {
-        public Task<ResultDto<List<Timeline>>> GetAllNoneAsync(string languageCode) => ResultAsync(None.Where(x => x.Language.Code == languageCode).ToListAsync());
+        public Task<ResultDto<List<Timeline>>> GetAllNoneAsync(string languageCode) => ListAsync(x => x.Language.Code == languageCode);
     }
 
     public class AirSpringService(IUnitOfWork unitOfWork, IMapper mapper) : Service<AirSpring>(unitOfWork, mapper), IAirSpringService
