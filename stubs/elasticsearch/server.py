@@ -21,7 +21,7 @@ class Handler(BaseHTTPRequestHandler):
         self.wfile.write(data)
 
     def do_GET(self):
-        self.answer({"version": {"number": "7.17.0", "build_flavor": "default"}, "tagline": "You Know, for Search"})
+        self.answer({"version": {"number": "7.17.0"}})
 
     def do_POST(self):
         parts = self.path.split("?")[0].strip("/").split("/")

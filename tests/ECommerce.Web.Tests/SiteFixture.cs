@@ -17,14 +17,15 @@ namespace ECommerce.Web.Tests
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
-            ElasticUrl = "http://localhost:" + ((IPEndPoint)listener.LocalEndpoint).Port;
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            ElasticUrl = "http://localhost:" + port;
             listener.Stop();
             var root = AppContext.BaseDirectory;
             while (!Directory.Exists(Path.Combine(root, "stubs")))
             {
                 root = Path.GetDirectoryName(root);
             }
-            _elastic = Process.Start("python3", $"{root}/stubs/elasticsearch/server.py {new Uri(ElasticUrl).Port}");
+            _elastic = Process.Start("python3", $"{root}/stubs/elasticsearch/server.py {port}");
             using var http = new HttpClient();
             while (!http.GetAsync(ElasticUrl).ContinueWith(t => t.IsCompletedSuccessfully).Result)
             {
