@@ -34,10 +34,11 @@ namespace ECommerce.Web.Controllers
         [Route("news/{seo}")]
         public async Task<IActionResult> News(string seo)
         {
-            // The seo slug resolves to a category, and its Id selects the news list. The code does
-            // not check Data before reading Id.
+            // The seo slug resolves to a category, and its Id selects the news list.
             var responseCategory = await _aboutCategoryService.GetBySeoAsync(seo);
             var categoryId = responseCategory.Data;
+            if (categoryId == null)
+                return NotFound();
             var response = await _aboutService.GetAllByCategoryIdAsync(categoryId.Id);
 
             return View(response.Data);

@@ -57,7 +57,7 @@ namespace ECommerce.Web.Controllers
                     OrderNo = i.ToString(),
                     ReferenceNo = "REF-" + i.ToString(),
                     Description = "",
-                    Weight = (i, 5).ToString(),
+                    Weight = (i + 0.5).ToString(),
                     InsidePallet = "72",
                     PalletSize = "80*115*88",
 

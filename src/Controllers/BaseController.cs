@@ -11,9 +11,8 @@ namespace ECommerce.Web.Controllers
         {
             CookieOptions cookieOptions = new CookieOptions();
             cookieOptions.Expires = DateTime.Now.AddYears(1);
-            // The appended cookie reaches the browser only with this response. The value read
-            // below comes from the incoming request, so a first visit falls back to "tr".
-            Response.Cookies.Append("lang", "tr", cookieOptions);
+            // The cookie is renewed with the language the request holds, "tr" on a first visit.
+            Response.Cookies.Append("lang", Request.Cookies["lang"] ?? "tr", cookieOptions);
             return Request.Cookies["lang"]?.ToString() ?? "tr";
         }
     }

@@ -57,7 +57,9 @@ namespace ECommerce.Web.Tests
             Assert.Contains($"value=\"{title}\"", await Read(client.GetAsync($"/Admin/{page}Update/{id}")));
             var updated = await Read(client.PostAsync($"/Admin/{page}Update", Form([("Id", id), ("Title", "U" + title), .. fields])));
             Assert.Contains($"<td>U{title}</td>", updated);
-            list = await Read(client.GetAsync($"/Admin/{page}Delete/{id}"));
+            Assert.Equal(HttpStatusCode.MethodNotAllowed, (await client.GetAsync($"/Admin/{page}Delete/{id}")).StatusCode);
+            var token = Regex.Match(updated, "__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)").Groups[1].Value;
+            list = await Read(client.PostAsync($"/Admin/{page}Delete/{id}", Form(("__RequestVerificationToken", token))));
             Assert.Contains("başarıyla silindi.", list);
             Assert.DoesNotContain(title, list);
             return updated;
@@ -113,7 +115,14 @@ namespace ECommerce.Web.Tests
         public async Task EmptyField_BringsTheFormBackWithTheMessage()
         {
             var client = await SignIn();
-            Assert.Contains("'Title' boş olmamalı.", await Read(client.PostAsync("/Admin/ProductManagment/ProductCategoryAdd", Form(("Title", "")))));
+            var category = Db(db => db.Add(new ProductCategory { Title = "C" + Guid.NewGuid(), LanguageId = LanguageId("tr") }).Entity);
+            foreach (var page in new[] { "ProductCategoryAdd", "ProductCategoryUpdate", "ProductAdd", "ProductUpdate" })
+            {
+                var form = await Read(client.PostAsync("/Admin/ProductManagment/" + page, Form(("Title", ""))));
+                Assert.Contains("'Title' boş olmamalı.", form);
+                Assert.Contains(">tr</option>", form);
+                Assert.Equal(page.StartsWith("ProductC"), !form.Contains(category.Title));
+            }
             Assert.Contains("'Address' boş olmamalı.", await Read(client.PostAsync("/Admin/SpecialSetting/ContactUpdate", Form(("Address", "")))));
         }
 
@@ -128,6 +137,7 @@ namespace ECommerce.Web.Tests
             Assert.Contains($"/newsdetail/{about.Id}\">{about.Title}", await Read(client.GetAsync("/news/" + seo)));
             Assert.Contains(about.Title, await Read(client.GetAsync("/news?id=" + category.Id)));
             Assert.Contains(about.Content, await Read(client.GetAsync("/newsdetail/" + about.Id)));
+            Assert.Equal(HttpStatusCode.NotFound, (await client.GetAsync("/news/x" + seo)).StatusCode);
         }
 
         [Fact]
@@ -192,6 +202,7 @@ namespace ECommerce.Web.Tests
             Assert.StartsWith("lang=tr", controller.Response.Headers.SetCookie.ToString());
             controller.Request.Headers.Cookie = "lang=en";
             Assert.Equal("en", controller.LanguageCode());
+            Assert.Contains("lang=en", controller.Response.Headers.SetCookie.ToString());
         }
 
         [Fact]

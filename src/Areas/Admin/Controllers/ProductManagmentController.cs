@@ -66,7 +66,8 @@ namespace ECommerce.Web.Areas.Admin.Controllers
 			if (!result.IsValid)
 			{
 				result.AddToModelState(this.ModelState);
-				return View();
+				addDto.Languages = (await _languageService.GetAllNonDeletedAsync()).Data;
+				return View(addDto);
 			}
 
 			await _productCategoryService.CreateAsync(addDto);
@@ -96,6 +97,7 @@ namespace ECommerce.Web.Areas.Admin.Controllers
 			if (!result.IsValid)
 			{
 				result.AddToModelState(ModelState);
+				updateDto.Languages = (await _languageService.GetAllNonDeletedAsync()).Data;
 				return View(updateDto);
 			}
 
@@ -105,6 +107,7 @@ namespace ECommerce.Web.Areas.Admin.Controllers
 		}
 
 
+        [HttpPost, ValidateAntiForgeryToken]
         [Authorize(Roles = "Superadmin, Admin")]
         public async Task<IActionResult> ProductCategoryDelete(Guid id)
         {
@@ -147,7 +150,9 @@ namespace ECommerce.Web.Areas.Admin.Controllers
             if (!result.IsValid)
             {
                 result.AddToModelState(ModelState);
-                return View();
+                addDto.Languages = (await _languageService.GetAllNonDeletedAsync()).Data;
+                addDto.ProductCategories = (await _productCategoryService.GetAllNoneAsync()).Data;
+                return View(addDto);
             }
 
             await _productService.CreateAsync(addDto);
@@ -180,6 +185,8 @@ namespace ECommerce.Web.Areas.Admin.Controllers
             if (!result.IsValid)
             {
                 result.AddToModelState(ModelState);
+                updateDto.Languages = (await _languageService.GetAllNonDeletedAsync()).Data;
+                updateDto.ProductCategories = (await _productCategoryService.GetAllNoneAsync()).Data;
                 return View(updateDto);
             }
 
@@ -189,6 +196,7 @@ namespace ECommerce.Web.Areas.Admin.Controllers
         }
 
 
+        [HttpPost, ValidateAntiForgeryToken]
         [Authorize(Roles = "Superadmin, Admin")]
         public async Task<IActionResult> ProductDelete(Guid id)
         {

@@ -160,6 +160,7 @@ namespace ECommerce.Web.Areas.Admin.Controllers
             return RedirectToAction("SocialSetting", "SpecialSetting", new { area = "Admin" });
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         [Authorize(Roles = "Superadmin, Admin")]
         public async Task<IActionResult> SocialSettingDelete(Guid id)
         {
