@@ -21,9 +21,9 @@ namespace ECommerce.Web.Controllers
         private readonly IUnitOfWork _unitOfWork;
         private readonly IMapper _mapper;
 
-        public AirSpringController(IAirSpringService articleService, IHttpContextAccessor httpContextAccessor, IUnitOfWork unitOfWork, IElasticSearchService elasticSearchService, IMapper mapper)
+        public AirSpringController(IAirSpringService airSpringService, IHttpContextAccessor httpContextAccessor, IUnitOfWork unitOfWork, IElasticSearchService elasticSearchService, IMapper mapper)
         {
-            _airSpringService = articleService;
+            _airSpringService = airSpringService;
             _httpContextAccessor = httpContextAccessor;
             _unitOfWork = unitOfWork;
             _elasticSearchService = elasticSearchService;
