@@ -36,10 +36,10 @@ namespace ECommerce.Web.Controllers
         {
             // The seo slug resolves to a category, and its Id selects the news list.
             var responseCategory = await _aboutCategoryService.GetBySeoAsync(seo);
-            var categoryId = responseCategory.Data;
-            if (categoryId == null)
+            var category = responseCategory.Data;
+            if (category == null)
                 return NotFound();
-            var response = await _aboutService.GetAllByCategoryIdAsync(categoryId.Id);
+            var response = await _aboutService.GetAllByCategoryIdAsync(category.Id);
 
             return View(response.Data);
         }
