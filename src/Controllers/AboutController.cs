@@ -68,7 +68,7 @@ namespace ECommerce.Web.Controllers
         public async Task<IActionResult> Documents()
         {
             //langSess
-            var response = await _documentService.GetAllNoneAsync(Request.Cookies["langSess"] != null ? Request.Cookies["langSess"].ToString() : "tr");
+            var response = await _documentService.GetAllNoneAsync(Request.Cookies["langSess"] ?? "tr");
 
             return View(response.Data);
         }
@@ -77,7 +77,7 @@ namespace ECommerce.Web.Controllers
         public async Task<IActionResult> Timeline()
         {
             //langSess
-            var response = await _timelineService.GetAllNoneAsync(Request.Cookies["langSess"] != null ? Request.Cookies["langSess"].ToString() : "tr");
+            var response = await _timelineService.GetAllNoneAsync(Request.Cookies["langSess"] ?? "tr");
 
             return View(response.Data);
         }

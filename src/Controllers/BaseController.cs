@@ -13,7 +13,7 @@ namespace ECommerce.Web.Controllers
             cookieOptions.Expires = DateTime.Now.AddYears(1);
             // The cookie is renewed with the language the request holds, "tr" on a first visit.
             Response.Cookies.Append("lang", Request.Cookies["lang"] ?? "tr", cookieOptions);
-            return Request.Cookies["lang"]?.ToString() ?? "tr";
+            return Request.Cookies["lang"] ?? "tr";
         }
     }
 }
